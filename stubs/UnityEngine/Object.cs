@@ -117,8 +117,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public Transform Find(string name) => children.FirstOrDefault(child => child.gameObject.name == name);
 
         public void Rotate(float xAngle, float yAngle, float zAngle)
