@@ -98,7 +98,7 @@ public class LoopBackground : MonoBehaviour
         }
         else
         {
-            for(float rgb = 0f; rgb <= 255; rgb += Time.deltaTime * fadeSpeed)
+            for(float rgb = 0f; rgb <= 1; rgb += Time.deltaTime * fadeSpeed)
             {
                 spriteRenderer.color = new Color(rgb, rgb, rgb);
                 yield return null;

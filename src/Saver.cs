@@ -16,7 +16,7 @@ public class Config
 {
     /// <summary>
     /// Maps skin names to ownership; it starts with Default owned, and LoadConfig replaces the
-    /// whole dictionary with the saved one.
+    /// whole dictionary with the saved one, or with Default alone when nothing is saved.
     /// </summary>
     public static Dictionary<string, bool> AvailableSkins = new() { { "Default", true} };
 }
@@ -78,6 +78,10 @@ public class Saver
         if (_jsonAvailableSkins != "")
         {
             Config.AvailableSkins = JsonSerializer.Deserialize<Dictionary<string, bool>>(_jsonAvailableSkins);
+        }
+        else
+        {
+            Config.AvailableSkins = new() { { "Default", true} };
         }
 
         // Missing integer keys read as 0, so a first run starts with no coins, a best score of 0

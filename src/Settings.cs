@@ -1,8 +1,8 @@
 /*
  * Links a music slider and toggle to the MasterMusic parameter of an audio mixer and stores the
  * value in PlayerPrefs under MusicSettings. Setting MusicVolume raises MusicValueChanged, which
- * writes the mixer. The volume field is static, so it carries across instances, and Awake puts it
- * back on the slider.
+ * writes the mixer. The volume field is static, so it carries across instances; Awake loads the saved
+ * volume and puts it back on the slider.
  */
 using System;
 using UnityEngine;
@@ -65,8 +65,10 @@ public class Settings : MonoBehaviour
     }
     private void Awake()
     {
-        _musicSlider.value = _musicVolume;
         MusicValueChanged += OnMusicVolumeValueChanged;
+        // Reads the saved volume before the slider write below saves over it.
+        LoadSetting();
+        _musicSlider.value = _musicVolume;
 
     }
     private void OnDestroy()
