@@ -210,7 +210,8 @@ public class Game
 
     public void Wait(float seconds)
     {
-        for (int frame = 0; frame < Math.Round(seconds / FrameSeconds); frame++) Engine.RunFrame(FrameSeconds);
+        double frames = Math.Round(seconds / FrameSeconds);
+        for (int frame = 0; frame < frames; frame++) Engine.RunFrame(FrameSeconds);
     }
 
     // Runs one command and answers with the state line, or with a message when the command can't
@@ -250,8 +251,8 @@ public class Game
                 break;
             case "shop":
                 return string.Join("\n", SkinItems.Cast<Transform>().Select(ShopLine)) + "\n" + State();
-            case "click" when SkinItem(argument) != null:
-                SkinItem(argument).Find("Button").GetComponent<Button>().onClick.Invoke();
+            case "click" when SkinItem(argument) is Transform item:
+                item.Find("Button").GetComponent<Button>().onClick.Invoke();
                 break;
             case "volume" when float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out number):
                 MusicSlider.value = number;
