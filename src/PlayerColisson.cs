@@ -1,8 +1,8 @@
 /*
  * Handles the player's trigger contacts. Touching an enemy head bounces the player upward and
- * makes that enemy run its Killed actions. Touching an enemy body hides the player and ends the
- * game through Score. The player object is shown again whenever the start menu opens or Score
- * raises GameStarted.
+ * makes that enemy run its Killed actions. Touching the body of an enemy that was not stomped hides
+ * the player and ends the game through Score. The player object is shown again whenever the start
+ * menu opens or Score raises GameStarted.
  */
 using UnityEngine;
 using Zenject;
@@ -26,7 +26,7 @@ public class PlayerColisson : MonoBehaviour
 
     private Rigidbody2D _rigidbody2D;
 
-    private bool _enemyAlreadyDead = false;
+    private GameObject _enemyAlreadyDead;
 
 
     void Awake()
@@ -52,9 +52,10 @@ public class PlayerColisson : MonoBehaviour
             // children, so the Enemy component may sit on a sibling of the head rather than on the
             // head itself.
             collision.gameObject.transform.parent.gameObject.GetComponentInChildren<Enemy>().Killed?.Invoke();
+            _enemyAlreadyDead = collision.gameObject.transform.parent.gameObject;
             
         }
-        if (collision.transform.tag == "Enemy" && _enemyAlreadyDead == false)
+        if (collision.transform.tag == "Enemy" && collision.gameObject.transform.parent.gameObject != _enemyAlreadyDead)
         {
             HidePlayer();
             _score.OnGameOver();

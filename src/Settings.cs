@@ -53,6 +53,7 @@ public class Settings : MonoBehaviour
         }
         set
         {
+            _isMusicOn = value;
             if (value)
             {
                 _musicOnToggle.isOn = true;

@@ -29,8 +29,13 @@ public class Shop : MonoBehaviour
 
     private void OnDestroy()
     {
-        // Clears subscribers so listeners are not kept referenced by this destroyed shop.
+        // Clears subscribers so listeners are not kept referenced by this destroyed shop, and
+        // leaves the static SkinItem event once for each time LoadSkins joined it.
         SkinChanged = null;
+        for (int i = 0; i < _allSkins.Count; i++)
+        {
+            SkinItem.SkinChanged -= RaiseSkinChangedEvent;
+        }
     }
     
     private void LoadSkins()

@@ -84,6 +84,7 @@ public class Spawner : MonoBehaviour
     }
     void OnDestroy()
     {
+        _score.HittedThousand -= OnHittedThousand;
         _score.GameOver -= Clear;
         _score.GameStarted -= Clear;
     }
@@ -155,7 +156,7 @@ public class Spawner : MonoBehaviour
 
     private IEnumerator CoroutineAnimation(GameObject spawneobstacle)
     {
-        while (spawneobstacle.name.Contains("Rock"))
+        while (spawneobstacle != null && spawneobstacle.name.Contains("Rock"))
         {
             Debug.Log("Я кручусь");
             spawneobstacle.transform.Rotate(0, 0, 50);

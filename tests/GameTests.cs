@@ -116,6 +116,11 @@ public class GameTests : IDisposable
         float angle = rock.eulerAngles.z;
         game.Wait(0.1f);
         Assert.Equal((angle + 50) % 360, rock.eulerAngles.z);
+        // Once game over clears the rock, its spin ends without an error.
+        var error = new StringWriter();
+        Console.SetError(error);
+        Run(game, "crash", "wait 1");
+        Assert.DoesNotContain("MissingReferenceException", error.ToString());
     }
 
     [Fact]
@@ -133,11 +138,18 @@ public class GameTests : IDisposable
         var game = Start();
         Run(game, "play", "wait 2");
         var animator = game.Obstacles.GetComponentInChildren<Animator>();
+        // The stomped enemy's dying body ends no game.
+        game.Player.SendMessage("OnTriggerEnter2D", game.Obstacles.GetComponentInChildren<EnemyHead>().GetComponent<Collider2D>());
+        game.Player.SendMessage("OnTriggerEnter2D", animator.GetComponent<Collider2D>());
+        Assert.True(game.Player.activeSelf);
         string state = game.Do("stomp");
         Assert.Equal(2.5f, game.Player.GetComponent<Rigidbody2D>().velocity.y);
         Assert.Contains("Die", animator.triggers);
         Assert.Contains("player shown", state);
         Assert.Contains("obstacles []", state);
+        // The next enemy's body still does.
+        Run(game, "wait 2");
+        Assert.Contains("player hidden", game.Do("crash"));
     }
 
     [Fact]

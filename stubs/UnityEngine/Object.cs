@@ -26,6 +26,10 @@ namespace UnityEngine
         public static GameObject Instantiate(GameObject original, Transform parent) => Engine.Instantiate(original, parent, original.transform.position);
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, null, position);
         public override string ToString() => _name;
+
+        // As in Unity, a destroyed object compares equal to null.
+        public static bool operator ==(Object x, Object y) => ReferenceEquals(x, y) || (x is null || x.destroyed) && (y is null || y.destroyed);
+        public static bool operator !=(Object x, Object y) => !(x == y);
     }
 
     public class MissingReferenceException : Exception
