@@ -1,10 +1,10 @@
 /*
- * Stores readme asset data: icon, title, a layout flag, and serializable sections, each with a
- * heading, text and link.
+ * Asset holding readme content: icon, title, layout flag, and serializable sections that pair text
+ * with a link.
  */
 using UnityEngine;
 
-public class ReadmeVE3 : ScriptableObject
+public class Readme : ScriptableObject
 {
     public Texture2D icon;
     public string title;
