@@ -119,7 +119,7 @@ public class Game
         Player.AddComponent<Rigidbody2D>();
         Player.AddComponent<Collider2D>();
         Player.AddComponent<SpriteRenderer>().sprite = _skins[0].Sprite;
-        Player.AddComponent<PlayerColisson>();
+        Player.AddComponent<PlayerCollision>();
         var skinChanger = new GameObject("SkinChanger").AddComponent<SkinChanger>();
         Set(skinChanger, "_currentSkin", Player.GetComponent<SpriteRenderer>());
 
@@ -128,9 +128,9 @@ public class Game
         ScoreText.AddComponent<UiScore>().Gamesound = MusicSource;
         MoneyText = new GameObject("MoneyText").AddComponent<TextMeshProUGUI>();
         MoneyText.gameObject.AddComponent<MoneyText>();
-        var someCoolScript = new GameObject("Hud").AddComponent<SomeCoolScript>();
-        Set(someCoolScript, "_scoreGO", ScoreText);
-        Set(someCoolScript, "_moneyGO", MoneyText.gameObject);
+        var scoreHider = new GameObject("Hud").AddComponent<ScoreHider>();
+        Set(scoreHider, "_scoreGO", ScoreText);
+        Set(scoreHider, "_moneyGO", MoneyText.gameObject);
 
         Shop = new GameObject("Shop").AddComponent<Shop>();
         Shop._allSkins = _skins;

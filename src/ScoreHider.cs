@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Hides the score object while the start menu is open and shows it again once closed.
 /// </summary>
-public class SomeCoolScript : MonoBehaviour
+public class ScoreHider : MonoBehaviour
 {
     private StartMenuHandler _startMenuHandler;
     [SerializeField] private GameObject _scoreGO;

@@ -7,7 +7,7 @@
 using UnityEngine;
 using Zenject;
 
-public class PlayerColisson : MonoBehaviour
+public class PlayerCollision : MonoBehaviour
 {
     #region Injection
 
