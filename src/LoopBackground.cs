@@ -77,12 +77,10 @@ public class LoopBackground : MonoBehaviour
     {
         // Starts a darkening coroutine and a brightening coroutine in the same call with the
         // sprite swapped in between; both then write the renderer color each frame.
-        bool isEnabled = true;
-        StartCoroutine(FadeImage(isEnabled, _background));
+        StartCoroutine(FadeImage(true, _background));
         ChangeBackground();
         
-        isEnabled = !isEnabled;
-        StartCoroutine(FadeImage(isEnabled, _background));
+        StartCoroutine(FadeImage(false, _background));
     }
 
     private IEnumerator FadeImage(bool doFadeIn, SpriteRenderer spriteRenderer)

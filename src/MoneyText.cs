@@ -26,18 +26,18 @@ public class MoneyText : MonoBehaviour
         // Writes the balance once right away, so the label is filled before any event fires.
         UpdateText(_money.CurrentAmountOfMoney);
         _money.MoneyChanged += UpdateText;
-        _money.MoneyInitialized += OnMoneyInitialzied;
+        _money.MoneyInitialized += OnMoneyInitialized;
     }
     private void OnDestroy()
     {
         _money.MoneyChanged -= UpdateText;
-        _money.MoneyInitialized -= OnMoneyInitialzied;
+        _money.MoneyInitialized -= OnMoneyInitialized;
     }
     private void UpdateText(int currentAmountOfMoney)
     {
         _moneyText.text = $"{currentAmountOfMoney}";
     }
-    private void OnMoneyInitialzied()
+    private void OnMoneyInitialized()
     {
         UpdateText(_money.CurrentAmountOfMoney);
     }

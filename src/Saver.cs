@@ -5,7 +5,6 @@
  * instance exists. Coins are saved on every MoneyChanged.
  */
 using System.Collections.Generic;
-using System.Diagnostics.Tracing;
 using System.Text.Json;
 
 using UnityEngine;

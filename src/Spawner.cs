@@ -125,41 +125,41 @@ public class Spawner : MonoBehaviour
 
         Vector3 point = transform.position;
 
-        GameObject spawneobstacle;
+        GameObject spawnedObstacle;
         
         if (ObstaclePrefab.name.Contains("Slime"))
         {
             // Example: with background index 4 and three slime prefabs, 4 % 3 = 1 picks the second
             // slime, so variants cycle along with backgrounds.
             int Index = _loopBackground.GetIndexOfCurrentBackground() % _slimePrefabs.Count;
-            spawneobstacle = Instantiate(_slimePrefabs[Index], point, Quaternion.identity);
+            spawnedObstacle = Instantiate(_slimePrefabs[Index], point, Quaternion.identity);
         }
         else if (ObstaclePrefab.name.Contains("Projectile"))
         {
             int Index = _loopBackground.GetIndexOfCurrentBackground() % _projectilePrefabs.Count;
-            spawneobstacle = Instantiate(_projectilePrefabs[Index], point, Quaternion.identity);
+            spawnedObstacle = Instantiate(_projectilePrefabs[Index], point, Quaternion.identity);
             // Clones are named after their prefab, so this matches prefabs whose names contain
             // Rock.
-            if (spawneobstacle.name.Contains("Rock"))
+            if (spawnedObstacle.name.Contains("Rock"))
             {
-                StartCoroutine(CoroutineAnimation(spawneobstacle));
+                StartCoroutine(CoroutineAnimation(spawnedObstacle));
             }
         }
         else
         {
-            spawneobstacle = Instantiate(ObstaclePrefab, point, Quaternion.identity);
+            spawnedObstacle = Instantiate(ObstaclePrefab, point, Quaternion.identity);
         }
-        spawneobstacle.transform.parent = _obstacleParent;
-        spawneobstacle.GetComponent<Rigidbody2D>().velocity = UnityEngine.Vector2.left * _enemySpeed;
+        spawnedObstacle.transform.parent = _obstacleParent;
+        spawnedObstacle.GetComponent<Rigidbody2D>().velocity = UnityEngine.Vector2.left * _enemySpeed;
         
     }
 
-    private IEnumerator CoroutineAnimation(GameObject spawneobstacle)
+    private IEnumerator CoroutineAnimation(GameObject spawnedObstacle)
     {
-        while (spawneobstacle != null && spawneobstacle.name.Contains("Rock"))
+        while (spawnedObstacle != null && spawnedObstacle.name.Contains("Rock"))
         {
             Debug.Log("Я кручусь");
-            spawneobstacle.transform.Rotate(0, 0, 50);
+            spawnedObstacle.transform.Rotate(0, 0, 50);
             
             yield return new WaitForSeconds(0.1f);
         }
